@@ -556,9 +556,9 @@ public class WeaponControl : Photon.MonoBehaviour
         if (CurrentWeapon.weaponInfo)
         {
             // A pickup that would exceed Totalammo adds one magazine and changes AmmoLeft by ammo
-            // minus Totalammo. Otherwise nothing is added.
+            // minus Totalammo. Otherwise ammo is added to AmmoLeft.
             CurrentWeapon.weaponInfo.megazine += CurrentWeapon.weaponInfo.AmmoLeft + ammo > CurrentWeapon.weaponInfo.Totalammo ? 1:0;
-            CurrentWeapon.weaponInfo.AmmoLeft += CurrentWeapon.weaponInfo.AmmoLeft + ammo > CurrentWeapon.weaponInfo.Totalammo ? ammo - CurrentWeapon.weaponInfo.Totalammo : 0;
+            CurrentWeapon.weaponInfo.AmmoLeft += CurrentWeapon.weaponInfo.AmmoLeft + ammo > CurrentWeapon.weaponInfo.Totalammo ? ammo - CurrentWeapon.weaponInfo.Totalammo : ammo;
         }
     }
 

@@ -48,7 +48,7 @@ namespace Belderix
 
         [SerializeField] private int missionNo = 1;
         internal MissionHandler missionHandler;
-        public GameBox gameBox;
+        public GameBox.GameBox gameBox;
 
         #region events for Kama Mission
 

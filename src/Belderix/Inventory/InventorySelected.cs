@@ -95,7 +95,7 @@ namespace Belderix.Inventory
 
         public void PlayButton()
         {
-
+            InventorySystem.Instance.ShowPlayerInventory();
         }
     }
 }

@@ -13,7 +13,8 @@ namespace Belderix.Inventory
 {
     /// <summary>
     /// Owns the player inventory screen, the quick-access bar, pickup panels and the pickup icon
-    /// animation, and routes pick and use events through the static ItemPick and ItemUse delegates.
+    /// animation, and routes pick, drop and use events through the static ItemPick, ItemDrop and
+    /// ItemUse delegates.
     /// </summary>
     public class InventorySystem : MonoBehaviour
     {
@@ -356,12 +357,14 @@ namespace Belderix.Inventory
         private void OnEnable()
         {
             ItemPick += AddItem;
+            ItemDrop += InventoryItemDrop;
             ItemUse += InventoryItemUse;
         }
 
         private void OnDisable()
         {
             ItemPick -= AddItem;
+            ItemDrop -= InventoryItemDrop;
             ItemUse -= InventoryItemUse;
         }
 
@@ -384,6 +387,7 @@ namespace Belderix.Inventory
             }
 
             CheckPurchased();
+            CreateVehicleInventory();
         }
 
         #region Player Inventory Management
@@ -412,6 +416,11 @@ namespace Belderix.Inventory
             {
                 selectedItem.SetDetail();
             }
+        }
+
+        private void InventoryItemDrop(InventoryType type, float ammount)
+        {
+            inventoryDetail.DropItem(type);
         }
 
         private void InventoryItemUse(InventoryType type, float ammount)
