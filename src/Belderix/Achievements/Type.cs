@@ -1,0 +1,7 @@
+namespace Belderix.Achievements
+{
+    /// <summary>
+    /// Achievements whose progress is counted.
+    /// </summary>
+    public enum Type { Survive, WeaponPick }
+}
