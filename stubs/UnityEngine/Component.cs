@@ -196,12 +196,7 @@ namespace UnityEngine
         /// </summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Engine.StartRoutine(this, routine, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return Engine.StartRoutine(this, (IEnumerator)Engine.Send(this, methodName), methodName);
+            return Engine.StartRoutine(this, routine);
         }
 
         /// <summary>
@@ -213,11 +208,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Stops only the coroutines started by this method name.
+        /// Stops only coroutines started by name; none can be started that way here, so it stops nothing.
         /// </summary>
         public void StopCoroutine(string methodName)
         {
-            Engine.StopRoutines(this, c => c.methodName == methodName);
         }
 
         public void StopAllCoroutines()

@@ -278,14 +278,14 @@ namespace UnityEngine
             RefreshTree(g.transform);
         }
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            Coroutine c = new Coroutine { owner = owner, routine = routine };
             routines.Add(c);
             Advance(c);
             return c;
@@ -490,7 +490,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal object wait;
         internal float until;
         internal int frame;
