@@ -372,7 +372,7 @@ public class WeaponControl : Photon.MonoBehaviour
                             // Damage is the weapon damage plus DamageMultiplier, added rather than
                             // multiplied; for example, 20 + 5 = 25. AllBuffered also replays it to
                             // players who join later.
-                            hit.collider.gameObject.GetComponent<Hitmark>().HealthScript.gameObject.GetComponent<PhotonView>().RPC("Takedamage", PhotonTargets.AllBuffered, damage + hit.collider.gameObject.GetComponent<Hitmark>().DamageMultiplier, GetComponent<PhotonView>().viewID);
+                            hit.collider.gameObject.GetComponent<Hitmark>().HealthScript.gameObject.GetComponent<PhotonView>().RPC("Takedamage", PhotonTargets.AllBuffered, damage + hit.collider.gameObject.GetComponent<Hitmark>().DamageMultiplier);
                         }
                         else
                         {

@@ -73,6 +73,18 @@ public class JobTests : GameTest
     }
 
     [Fact]
+    public void Job03_LeavingDuringCountUpKeepsRewards()
+    {
+        Play();
+        GameController.Instance.OnMissionCompleted();
+        Do("wait 3.5");
+        Do("click Home");
+        Do("wait 0.1");
+        Assert.Equal(1200, Generic.Instance.Cash);
+        Assert.Equal(200, Generic.Instance.Xp);
+    }
+
+    [Fact]
     public void Job04_ProgressKeptAcrossRestart()
     {
         Do("click Mission2");
@@ -287,6 +299,9 @@ public class JobTests : GameTest
         Assert.Equal(11, Gun(InventoryType.Pistol).AmmoLeft);
         Assert.Equal("PistolShot", AudioSource.PlayedAtPoint.Last().name);
         Assert.Contains(Engine.Roots, g => g.name == "MuzzleFlash(Clone)");
+        Find("Enemy").AddComponent<PhotonView>();
+        Do("wait 0.4");
+        Assert.Equal(50, Get<Health>("Enemy").health);
     }
 
     [Fact]

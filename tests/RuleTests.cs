@@ -216,6 +216,7 @@ public class RuleTests : GameTest
             GamePlayUI.TimerState.Next, GamePlayUI.TimerState.Continue }, states);
         Do("wait 1.2");
         Assert.Equal(GamePlayUI.TimerState.Completed, states.Last());
+        Assert.Single(states, s => s == GamePlayUI.TimerState.Completed);
         Assert.False(Shown("Timer"));
     }
 

@@ -35,6 +35,7 @@ namespace Belderix
         public InputType inputType;
         public bool testGame;
         public float startTime;
+        public float endTime;
 
         internal bool IsGameEnd = false;
         internal InputControl inputControl;
@@ -177,6 +178,7 @@ namespace Belderix
                 AdsManager.Instance.ShowBanner();
 
             inputControl.ControlsPaused();
+            endTime = Time.time;
 
             // Survival time is added to the statistics in whole seconds, truncated, e.g. 83.9 s
             // adds 83.

@@ -87,6 +87,7 @@ namespace Belderix
 
         private float currentTime;
         private bool isTimerStoped;
+        private IEnumerator timeCounter;
 
         [SerializeField] private TimerState currentState;
 
@@ -267,8 +268,10 @@ namespace Belderix
                 TimerEvent(currentState);
             }
 
-            StopCoroutine(TimeCounter());
-            StartCoroutine(TimeCounter());
+            if (timeCounter != null)
+                StopCoroutine(timeCounter);
+            timeCounter = TimeCounter();
+            StartCoroutine(timeCounter);
 
         }
 

@@ -83,8 +83,14 @@ namespace Belderix.GamePlay
                 AchievementsManager.Instance.UpdateAchievements(Achievements.Type.Survive, 1);
 
             MissionDetail.Mission mission = Generic.Instance.gameData.SelectedMission;
-            // Unlocking is done as soon as the screen opens, before the counting animation.
+            // Unlocking and the rewards are done as soon as the screen opens, before the counting
+            // animation, so leaving the screen early keeps them.
             Generic.Instance.gameData.MissionCompleted(mission.No);
+            // Integer division by the mission number, e.g. Xp 200 + Cash 500 on mission 3 gives a
+            // bonus of 233.
+            float bonus = (mission.Xp + mission.Cash) / mission.No;
+            Generic.Instance.Cash = mission.Cash + (int)bonus;
+            Generic.Instance.Xp = mission.Xp;
 
             missionNO.text = mission.No.ToString("00");
             missionDetail.text = mission.Detail;
@@ -102,23 +108,15 @@ namespace Belderix.GamePlay
             TimeSpan time = TimeSpan.FromSeconds(mission.Time);
             this.time.text = string.Format("{0:D2}:{1:D2}", time.Minutes, time.Seconds);////////timer
 
-            time = TimeSpan.FromSeconds(Time.time - GameController.Instance.startTime);
+            time = TimeSpan.FromSeconds(GameController.Instance.endTime - GameController.Instance.startTime);
             completionTime.text = string.Format("{0:D2}:{1:D2}", time.Minutes, time.Seconds);////////timer
 
             SoundController.Instance.PlaySound(SoundController.SoundType.Coins);
             AnimatedData(cash, 0, mission.Cash);
             yield return new WaitUntil(() => IsNumberCompleted);
 
-            // Integer division by the mission number, e.g. Xp 200 + Cash 500 on mission 3 gives a
-            // bonus of 233.
-            float bonus = (mission.Xp + mission.Cash) / mission.No;
             AnimatedData(bonusCash, 0, bonus);
             yield return new WaitUntil(() => IsNumberCompleted);
-
-            // Rewards are assigned through the Generic properties after the display finishes, so
-            // leaving earlier skips them.
-            Generic.Instance.Cash = mission.Cash + (int)bonus;
-            Generic.Instance.Xp = mission.Xp;
 
             yield return new WaitForSeconds(5f);
             // Time is frozen after 5 s; DeActive restores timeScale to 1 before a scene loads.
