@@ -87,7 +87,6 @@ namespace Belderix
 
         private float currentTime;
         private bool isTimerStoped;
-        private IEnumerator timeCounter;
 
         [SerializeField] private TimerState currentState;
 
@@ -268,10 +267,8 @@ namespace Belderix
                 TimerEvent(currentState);
             }
 
-            if (timeCounter != null)
-                StopCoroutine(timeCounter);
-            timeCounter = TimeCounter();
-            StartCoroutine(timeCounter);
+            StopAllCoroutines();
+            StartCoroutine(TimeCounter());
 
         }
 
