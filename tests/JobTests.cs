@@ -192,6 +192,8 @@ public class JobTests : GameTest
         Assert.False(Shown("Upgrade2"));
         Do("click SMG");
         Assert.True(Shown("Buy"));
+        Do("click RPG");
+        Assert.False(Shown("Upgrade1"));
         Do("click Pistol");
         Do("click UseSelected");
         Assert.Equal(0, Detail(InventoryType.Pistol).amount);
@@ -227,6 +229,9 @@ public class JobTests : GameTest
         Assert.False(Shown("PurchasePopup"));
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(2, Detail(InventoryType.Grenade).amount);
+        InstantPurchase.Instance.Show((Details)null);
+        Do("wait 0");
+        Assert.False(Shown("PurchasePopup"));
     }
 
     [Fact]

@@ -67,7 +67,7 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void QuickBarHoldsTwoAndReplacesTheNewest()
+    public void QuickBarHoldsTwoAndReplacesTheOldest()
     {
         Play();
         InventorySystem system = InventorySystem.Instance;
@@ -80,10 +80,10 @@ public class RuleTests : GameTest
         Assert.Equal(new[] { InventoryType.SMG, InventoryType.Pistol }, Bar());
         system.OnInventoryItemUse(InventoryType.RPG, 0);
         Do("wait 0");
-        Assert.Equal(new[] { InventoryType.RPG, InventoryType.Pistol }, Bar());
-        system.OnInventoryItemUse(InventoryType.Pistol, 0);
+        Assert.Equal(new[] { InventoryType.RPG, InventoryType.SMG }, Bar());
+        system.OnInventoryItemUse(InventoryType.SMG, 0);
         Do("wait 0");
-        Assert.Equal(new[] { InventoryType.RPG, InventoryType.Pistol }, Bar());
+        Assert.Equal(new[] { InventoryType.RPG, InventoryType.SMG }, Bar());
         Assert.Same(Items()[1].GetAmountText, Get<UIControl>("Player").Ammo);
     }
 

@@ -99,7 +99,7 @@ namespace Belderix.Inventory
                     }
                     else
                     {
-                        rescueControl = action ? actionObject.GetComponent<HostageRescue>() : rescueControl;
+                        rescueControl = action ? actionObject.GetComponent<HostageRescue>() : null;
                         if (rescueControl)
                         {
                             rescueControl.Rescue();

@@ -60,9 +60,8 @@ namespace Belderix.Inventory
         {
             if (hasItem)
             {
-                // StopCoroutine by name only stops coroutines started by name, so it does not halt
-                // the one started with the enumerator.
-                StopCoroutine("ShowItem");
+                // Stops the running rotation so that only one loop switches the offers.
+                StopAllCoroutines();
                 StartCoroutine(ShowItem());
             }
         }

@@ -102,9 +102,8 @@ namespace Belderix.Inventory
             {
                 StartCoroutine(Show(0));
             }
-            if (AdsManager.Instance != null)
+            if (AdsManager.Instance != null && ivItemDetail != null)
             {
-                // ivItemDetail is read here even when it is null, unlike the guarded call above.
                 AdsManager.Instance.SetEventWithParam("Instant Purchase", ivItemDetail.type.ToString(), 0);
             }
         }

@@ -63,15 +63,13 @@ namespace Belderix.Inventory
             if (temp != null)
             {
                 temp.amount -= ammount;
-                
+                if (temp.amount < 0)
+                {
+                    temp.amount = 0;
+                }
+
                 if (temp.inventoryItem)
                 {
-                    // The amount is only clamped at 0 when a UI item is linked, so without one it
-                    // can go negative.
-                    if (temp.amount < 0)
-                    {
-                        temp.amount = 0;
-                    }
                     temp.inventoryItem.SetDetail(temp);
                 }
             }

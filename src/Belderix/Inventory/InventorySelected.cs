@@ -69,6 +69,11 @@ namespace Belderix.Inventory
                         }
                     }
                 }
+                else
+                {
+                    foreach (InventoryUpgrade upgrade in upgradeList)
+                        upgrade.gameObject.SetActive(false);
+                }
             }
         }
 

@@ -105,6 +105,7 @@ namespace Belderix.Inventory
         private Vector3 startPos;
         private Vector3 endPos;
         private float animTempTime;
+        private IEnumerator iconAnimation;
 
         #endregion
 
@@ -470,12 +471,12 @@ namespace Belderix.Inventory
                 }
             }
 
-            // With maxQuickLenght 2 and a list of [A, B], B is destroyed, then the new item is
-            // added at the end of the list but shown first in the hierarchy.
+            // With maxQuickLenght 2 and a list of [A, B], the oldest, A, is destroyed, then the new
+            // item is added at the end of the list but shown first in the hierarchy.
             if (quickItemList.Count >= maxQuickLenght)
             {
                 print("i am here");
-                InventoryItem rItem = quickItemList[maxQuickLenght - 1];
+                InventoryItem rItem = quickItemList[0];
                 quickItemList.Remove(rItem);
                 Destroy(rItem.gameObject);
             }
@@ -576,8 +577,10 @@ namespace Belderix.Inventory
 
             // Restarting resets progress, so a new pickup cuts off the icon already in flight.
             animTempTime = 0;
-            StopCoroutine(IconAnimation());
-            StartCoroutine(IconAnimation());
+            if (iconAnimation != null)
+                StopCoroutine(iconAnimation);
+            iconAnimation = IconAnimation();
+            StartCoroutine(iconAnimation);
         }
 
 
@@ -591,12 +594,12 @@ namespace Belderix.Inventory
             animTempTime += Time.deltaTime;
             moveImage.transform.position = Vector3.Lerp(startPos, endPos, animTempTime * moveSpeed);
             yield return null;
-            // Each frame starts a fresh coroutine instead of looping. StopCoroutine receives a new
-            // enumerator, so it does not stop the running one.
+            // Each frame starts a fresh coroutine instead of looping, kept in iconAnimation so
+            // that a new pickup stops the running one.
             if (!moveImage.transform.position.Equals(endPos))
             {
-                StopCoroutine(IconAnimation());
-                StartCoroutine(IconAnimation());
+                iconAnimation = IconAnimation();
+                StartCoroutine(iconAnimation);
             }
             else
             {

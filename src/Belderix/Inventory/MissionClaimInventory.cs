@@ -92,11 +92,13 @@ namespace Belderix.Inventory
         }
 
         /// <summary>
-        /// Rows are added each time this runs and earlier ones are never removed, so showing the
-        /// popup twice duplicates the rows.
+        /// Earlier rows are removed before the item's rows are added, so showing the popup twice
+        /// does not duplicate them.
         /// </summary>
         void ShowUpgradeItem()
         {
+            for (int i = 0; i < upgradeGroup.transform.childCount; i++)
+                Destroy(upgradeGroup.transform.GetChild(i).gameObject);
             if (currentDetail.IsUpgrade)
             {
                 foreach (Details.Upgrade item in currentDetail.upgradeList)

@@ -109,7 +109,7 @@ namespace Belderix.Inventory
                 {
                     pickUpItems.RemoveAt(i);
                     pickUpList.RemoveAt(i);
-                    StopCoroutine(Effect());
+                    StopAllCoroutines();
                     StartCoroutine(Effect());
                     return;
                 }
