@@ -34,8 +34,6 @@ public class PunRPC : Attribute
 /// </summary>
 public class PhotonView : UnityEngine.MonoBehaviour
 {
-    public int viewID;
-
     public bool isMine
     {
         get { return true; }

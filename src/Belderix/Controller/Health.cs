@@ -23,12 +23,6 @@ namespace Belderix.Controller
             }
         }
 
-        [PunRPC]
-        public void Takedamage(float damage, int attackerViewId)
-        {
-            Takedamage(damage);
-        }
-
         public void UpdateHealth(float value)
         {
             health = Mathf.Min(health + value, maxHealth);
