@@ -455,7 +455,7 @@ public class WeaponControl : Photon.MonoBehaviour
         {
             // PhotonNetwork.Instantiate loads the prefab by name, so the prefab must be in a
             // Resources folder under that exact name.
-            GameObject MuzzleFlash = PhotonNetwork.Instantiate(CurrentWeapon.MuzzleFlash.name, CurrentWeapon.weaponInfo.bulletspawn.position, CurrentWeapon.weaponInfo.bulletspawn.rotation, 0) as GameObject;
+            PhotonNetwork.Instantiate(CurrentWeapon.MuzzleFlash.name, CurrentWeapon.weaponInfo.bulletspawn.position, CurrentWeapon.weaponInfo.bulletspawn.rotation, 0);
 
             Ray ray = new Ray(CurrentWeapon.weaponInfo.bulletspawn.position, CurrentWeapon.weaponInfo.bulletspawn.forward);
             RaycastHit hit;
@@ -476,7 +476,7 @@ public class WeaponControl : Photon.MonoBehaviour
                 {
                     if (hit.collider.gameObject.GetComponent<Hitmark>().HealthScript.gameObject != gameObject)        // do not Damage self
                     {
-                        GameObject hitParticle = PhotonNetwork.Instantiate(hitEffect.name, hit.point, transform.rotation, 0) as GameObject;
+                        PhotonNetwork.Instantiate(hitEffect.name, hit.point, transform.rotation, 0);
 
                         if (hit.collider.gameObject.GetComponent<Hitmark>().HealthScript.alive == true)
                         {
@@ -508,33 +508,33 @@ public class WeaponControl : Photon.MonoBehaviour
                     }
                     if (!hit.collider.GetComponent<SurfaceType>())
                     {
-                        GameObject bullethole = PhotonNetwork.Instantiate(missEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0) as GameObject;
+                        PhotonNetwork.Instantiate(missEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0);
                     }
                     else
                     {
                         if (hit.collider.GetComponent<SurfaceType>().TypeOfSurface == Surface.brick)
                         {
-                            GameObject bullethole = PhotonNetwork.Instantiate(BrickEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0) as GameObject;
+                            PhotonNetwork.Instantiate(BrickEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0);
                         }
                         if (hit.collider.GetComponent<SurfaceType>().TypeOfSurface == Surface.Default)
                         {
-                            GameObject bullethole = PhotonNetwork.Instantiate(MetalEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0) as GameObject;
+                            PhotonNetwork.Instantiate(MetalEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0);
                         }
                         if (hit.collider.GetComponent<SurfaceType>().TypeOfSurface == Surface.wood)
                         {
-                            GameObject wood = PhotonNetwork.Instantiate(woodEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0) as GameObject;
+                            PhotonNetwork.Instantiate(woodEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0);
                         }
                         if (hit.collider.GetComponent<SurfaceType>().TypeOfSurface == Surface.water)
                         {
-                            GameObject water = PhotonNetwork.Instantiate(waterEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0) as GameObject;
+                            PhotonNetwork.Instantiate(waterEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0);
                         }
                         if (hit.collider.GetComponent<SurfaceType>().TypeOfSurface == Surface.glass)
                         {
-                            GameObject glass = PhotonNetwork.Instantiate(glassEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0) as GameObject;
+                            PhotonNetwork.Instantiate(glassEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0);
                         }
                         if (hit.collider.GetComponent<SurfaceType>().TypeOfSurface == Surface.dirt)
                         {
-                            GameObject dirt = PhotonNetwork.Instantiate(dirtEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0) as GameObject;
+                            PhotonNetwork.Instantiate(dirtEffect.name, hit.point + hit.normal * 0.01f, Quaternion.LookRotation(hit.normal), 0);
                         }
                     }
                 }
