@@ -188,8 +188,7 @@ namespace Belderix.Inventory
 
         float getTotalAmount()
         {
-            float ammount = itemDetail.detail.amount;
-            return ammount;
+            return itemDetail.detail.amount;
         }
 
         string getSKU()
