@@ -145,7 +145,7 @@ namespace Belderix.Inventory
             pickUpItems = inventoryList;
             // Random.Range with ints excludes the maximum, so the choice is Box, Bag or MysteryBox
             // and never None.
-            modelType = _modelType.Equals(ModelType.None) ? (ModelType) Random.Range(0, 3) : _modelType;
+            modelType = _modelType.Equals(ModelType.None) ? (ModelType) Random.Range(0, (int) ModelType.None) : _modelType;
             gameObject.SetActive(true);
         }
 
