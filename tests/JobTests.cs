@@ -9,14 +9,14 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of JOBS.md, run from the start on the example's scenes.
+/// One test a job the game offers, run from the start on the example's scenes.
 /// </summary>
 public class JobTests : GameTest
 {
     [Theory]
     [InlineData(0)]
     [InlineData(1)]
-    public void Job01_MissionStart(int tutorialDone)
+    public void MissionStart(int tutorialDone)
     {
         PlayerPrefs.SetInt("UnlockedMission", 2);
         PlayerPrefs.SetInt("Tutorial", tutorialDone);
@@ -35,7 +35,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_MissionEnd()
+    public void MissionEnd()
     {
         Play();
         Do("wait 3.8");
@@ -54,7 +54,7 @@ public class JobTests : GameTest
     [Theory]
     [InlineData("Replay", false)]
     [InlineData("Home", true)]
-    public void Job03_ResultsScreen(string button, bool menu)
+    public void ResultsScreen(string button, bool menu)
     {
         Play();
         GameController.Instance.OnMissionCompleted();
@@ -73,7 +73,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_LeavingDuringCountUpKeepsRewards()
+    public void LeavingDuringCountUpKeepsRewards()
     {
         Play();
         GameController.Instance.OnMissionCompleted();
@@ -85,7 +85,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_ProgressKeptAcrossRestart()
+    public void ProgressKeptAcrossRestart()
     {
         Do("click Mission2");
         Assert.True(Shown("Locked"));
@@ -96,7 +96,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_HudPauseAndMessage()
+    public void HudPauseAndMessage()
     {
         Play();
         Do("click Pause");
@@ -114,7 +114,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_TriggerRouting()
+    public void TriggerRouting()
     {
         Play();
         Do("move Player 0 0 -6");
@@ -132,7 +132,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_PickupEmptiesAndHides()
+    public void PickupEmptiesAndHides()
     {
         Play();
         Do("move Player 6 0 -6");
@@ -147,7 +147,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_InventoryScreen()
+    public void InventoryScreen()
     {
         Play();
         Do("click Inventory");
@@ -170,7 +170,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_SlotOffersPurchaseWhenNotOwned()
+    public void SlotOffersPurchaseWhenNotOwned()
     {
         Play();
         Do("click Inventory");
@@ -181,7 +181,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_SelectedPanel()
+    public void SelectedPanel()
     {
         Play();
         Do("click Inventory");
@@ -202,7 +202,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_StockFollowsPickUseDrop()
+    public void StockFollowsPickUseDrop()
     {
         Play();
         InventorySystem system = InventorySystem.Instance;
@@ -217,7 +217,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_InstantPurchaseRefusedThenVideo()
+    public void InstantPurchaseRefusedThenVideo()
     {
         Play();
         Do("click GrenadeButton");
@@ -235,7 +235,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_DiscountCardsUntilAllBought()
+    public void DiscountCardsUntilAllBought()
     {
         Assert.Equal(3, Find("OfferCards").transform.childCount);
         Assert.Single(Kids("OfferCards"));
@@ -247,7 +247,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_UpgradeBoughtWithCash()
+    public void UpgradeBoughtWithCash()
     {
         Generic.Instance.Cash = 500;
         Do("click StoreUpgradeBuy");
@@ -263,7 +263,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job15_ClaimMissionReward()
+    public void ClaimMissionReward()
     {
         Assert.Equal("SMG", Text("ClaimItem"));
         Assert.Equal("15", Text("ClaimUpgradeValue"));
@@ -274,7 +274,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_ItemsActOnPlayer()
+    public void ItemsActOnPlayer()
     {
         Play();
         InventorySystem system = InventorySystem.Instance;
@@ -296,7 +296,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job17_ShotDamagesEnemy()
+    public void ShotDamagesEnemy()
     {
         Play();
         Do("anim Player FireFree 1");
@@ -310,7 +310,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job18_MissionDialog()
+    public void MissionDialog()
     {
         Do("click Mission1");
         Assert.Equal(new[] { "01", "Rescue", "500", "200", "5", "Pistol", "02:05" },
@@ -327,7 +327,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job19_ProgressForms()
+    public void ProgressForms()
     {
         Play();
         ProgressUI progress = Get<ProgressUI>("EnemyKills");
@@ -341,7 +341,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job20_GateOpenWhilePlayerInside()
+    public void GateOpenWhilePlayerInside()
     {
         Play();
         Do("move Player 0 0 -20");
@@ -353,7 +353,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job20_CustomDestroyDetachesThenDestroys()
+    public void CustomDestroyDetachesThenDestroys()
     {
         GameObject shell = new GameObject("Shell"), smoke = new GameObject("Smoke");
         shell.SetActive(false);
@@ -370,7 +370,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job20_RandomBackgroundOnEnable()
+    public void RandomBackgroundOnEnable()
     {
         GameObject bg = new GameObject("Background");
         bg.SetActive(false);
@@ -387,7 +387,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job20_TypeWriterTypesTextOut()
+    public void TypeWriterTypesTextOut()
     {
         Text text = new GameObject("Story").AddComponent<Text>();
         text.text = "Go!";
@@ -401,7 +401,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job20_WarningPulsesEveryPointEightSeconds()
+    public void WarningPulsesEveryPointEightSeconds()
     {
         GameObject warning = new GameObject("Warning");
         warning.AddComponent<WarningAnimationController>();
