@@ -36,7 +36,7 @@ public static class Program
 /// </summary>
 public static class Commands
 {
-    const float Frame = 1f / 30f;
+    public const float Frame = 1f / 30f;
     public const string Usage = "show | click NAME | wait SECONDS | move NAME X Y Z | anim NAME PARAM VALUE | call NAME COMPONENT METHOD [ARGS] | prefs | quit";
 
     /// <summary>

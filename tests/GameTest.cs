@@ -51,8 +51,8 @@ public abstract class GameTest : IDisposable
         Engine.Send(GameAssets.Inventory, "OnEnable");
         Scenes.Register();
         SceneManager.LoadScene("MainMenu");
-        Engine.Step(1f / 30);
-        Engine.Step(1f / 30);
+        Engine.Step(Commands.Frame);
+        Engine.Step(Commands.Frame);
     }
 
     protected static string Do(string line)

@@ -410,7 +410,7 @@ public class JobTests : GameTest
         {
             if (i == 60)
                 warning.SetActive(false);
-            Engine.Step(1f / 30);
+            Engine.Step(Commands.Frame);
             pulses += warning.transform.localScale.x == 0.6f ? 1 : 0;
         }
         Assert.Equal(2, pulses);
